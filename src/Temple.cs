@@ -24,10 +24,7 @@ public class Temple : MonoBehaviour {
 	void Start()
 	{
 		foreach ( Altar altar in FindObjectsOfType<Altar>() )
-		{
-			Altar a = altar;
-			a.ItemPlaced += () => OnItemPlaced( a );
-		}
+			altar.ItemPlaced += () => OnItemPlaced( altar );
 	}
 
 	void OnItemPlaced( Altar _altar )

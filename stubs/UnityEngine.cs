@@ -425,6 +425,7 @@ namespace UnityEngine
 				if ( r.m_owner == null ) s_routines.Remove( r );
 				else if ( Time.s_time >= r.m_resumeAt - 1e-6 && !Resume( r ) ) s_routines.Remove( r );
 			}
+			// Objects made during this frame start before their first trigger message.
 			Starts();
 			Physics();
 			while ( s_toDestroy.Count > 0 )
@@ -526,10 +527,11 @@ namespace UnityEngine
 		{
 			float dt = Time.deltaTime;
 			Collider2D[] colliders = Object.FindObjectsOfType<Collider2D>();
+			PointEffector2D[] effectors = Object.FindObjectsOfType<PointEffector2D>();
 			foreach ( Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>().Where( b => !b.isKinematic ) )
 			{
 				Collider2D own = body.GetComponent<Collider2D>();
-				foreach ( PointEffector2D e in Object.FindObjectsOfType<PointEffector2D>() )
+				foreach ( PointEffector2D e in effectors )
 					if ( own != null && colliders.Any( c => c.isTrigger && c.gameObject == e.gameObject && Touch( c, own ) ) )
 						body.velocity += ( ( Vector2 )( body.transform.position - e.transform.position ) ).normalized * e.forceMagnitude * dt;
 				body.transform.position += ( Vector3 )( body.velocity * dt );
