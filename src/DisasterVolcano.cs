@@ -23,6 +23,7 @@ public class DisasterVolcano : Disaster {
 	public override void StartEffect()
 	{
 		base.StartEffect();
+		StartCoroutine( DoEffect() );
 		MessageQueue.PostMessage ( "The volcano began to erupt..." );
 	}
 	

@@ -175,13 +175,14 @@ public class GameTests
 	public void AStormFromLayerFourAndAVolcanoFromFiveStartWithTheirEffects()
 	{
 		string flashes = string.Concat( Enumerable.Repeat( "; wait 0.02; look", 100 ) );
-		string[] days = Play( "space; left 1.65; f; wait 14; f; wait 31; f; wait 31; f; wait 41" + flashes + "; right 0.8; f; left 0.8; f; wait 60" ).Split( "DAY ENDED" );
+		string[] days = Play( "space; left 1.65; f; wait 14; f; wait 31; f; wait 31; f; wait 41" + flashes + "; right 0.8; f; left 0.8; f; wait 45" + flashes + flashes + flashes ).Split( "DAY ENDED" );
 		Assert.DoesNotContain( "A storm began...", string.Concat( days.Take( 5 ) ) );
 		Assert.Contains( "A storm began...", days[ 5 ] );
 		Assert.Matches( @"Sprite Storm\(Clone\): \(1.00, 1.00, 1.00, 0.[0-9]*[1-9]", days[ 5 ] );
 		Assert.Contains( "The storm ended...", days[ 5 ] );
 		Assert.DoesNotContain( "The volcano began to erupt...", string.Concat( days.Take( 6 ) ) );
 		Assert.Contains( "The volcano began to erupt...", days[ 6 ] );
+		Assert.Matches( @"Eruption\(Clone\) at \((?!-7.66, -6.43)", days[ 6 ] );
 	}
 
 	[Fact]
