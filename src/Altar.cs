@@ -39,7 +39,6 @@ public class Altar : Interactable {
 	/// </summary>
 	public System.Action ItemPlaced = ( ) => { };
 
-	static System.Action aj;
 	public float m_yDisplace = 2.0f;
 	
 	public override void Handle( Carryable _item )

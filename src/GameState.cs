@@ -69,8 +69,8 @@ public class GameState : MonoBehaviour
 	{
 		// Controls stay locked until a key starts the game.
 		KeyboardInput.ControlLock = true ;
-		player = GameObject.FindGameObjectWithTag( "Player" ).transform ;;
-		world = GameObject.FindGameObjectWithTag( "World" ).transform ;;
+		player = GameObject.FindGameObjectWithTag( "Player" ).transform ;
+		world = GameObject.FindGameObjectWithTag( "World" ).transform ;
 	}
 
 	bool m_hasGameStarted = false;
