@@ -46,8 +46,7 @@ public class Carryable : MonoBehaviour {
 
 	public void SetRot ( float _rot )
 	{
-		Vector3 rot = new Vector3( 0f, 0f, _rot );
-		m_transform.eulerAngles = rot;
+		m_transform.eulerAngles = new Vector3( 0f, 0f, _rot );
 	}
 
 	public void Drop( bool _destroy = false )

@@ -44,11 +44,8 @@ public class DayNightEffect : MonoBehaviour {
 		float moonDist = ( m_moon.position - GameState.instance.player.transform.position ).magnitude;
 		
 		// Distances 10 to 40 map to dB; e.g. sun distance 25 gives night volume -52.5 dB.
-		float nightValue = MyExtensions.Remap( sunDist, 10, 40, -80, -25 ); 		
-		float dayValue = MyExtensions.Remap( moonDist, 10, 40, -80, -5 ); 		
-		
-		m_nightIntensity = nightValue;
-		m_dayIntensity = dayValue;
+		m_nightIntensity = MyExtensions.Remap( sunDist, 10, 40, -80, -25 ); 		
+		m_dayIntensity = MyExtensions.Remap( moonDist, 10, 40, -80, -5 ); 		
 
 		SyncValues();
 	}
